@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ReUsableCode.MyShell32Helpers
+{
+    public class Shell32Helpers
+    {
+       [DllImport("Shell32.dll", CharSet = CharSet.Auto)]
+        private static extern IntPtr ExtractIcon(IntPtr instance, string fileName, uint index);
+
+        public static System.Drawing.Icon ExtractICon(string filePath)
+        {
+            IntPtr ptr = ExtractIcon(IntPtr.Zero, filePath, 0);
+            System.Drawing.Icon icon = null;
+            if (IntPtr.Zero != ptr)
+            {
+                icon = System.Drawing.Icon.FromHandle(ptr);
+            }           
+            return icon;
+        }
+    }
+}
