@@ -21,10 +21,10 @@ namespace CYSAREX
             switch (Action)
             {
                 case "TRA":
-                    TrialWare.AddTrialWareKey(Products.CompanyProducts.TheBasicForm);
+                    TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryJumper);
                     break;
                 case "RB":
-                    TrialWare.AddTrialWareKey(Products.CompanyProducts.TheRainbowBox);
+                    TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
                     break;
             }
         }

@@ -13,7 +13,8 @@ namespace ReUsableCode.RegistryHelpers
         public enum Filter {  KEY_NAME_CHANGE=0x0001,
                                 ATTRIBUTES_CHANGE=0x0002,
                                     VALUE_CHANGE=0x0004,
-                                        SECURITY_CHANGE=0x0008 };
+                                        SECURITY_CHANGE=0x0008,
+                                            REG_LEGAL_CHANGE_FILTER=0x000F };
     
         	private static readonly IntPtr 
         HKEY_CLASSES_ROOT   = new IntPtr(unchecked((int)0x80000000)),
