@@ -191,7 +191,7 @@ namespace RegistryEyeWitness
                     {
                         bool bDisplayMessageBox = false;
 
-                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.NewKey)
+                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.NewValueName)
                         {
                             if (!regChange.ToStringData().Equals(string.Empty))
                             {
@@ -199,12 +199,12 @@ namespace RegistryEyeWitness
                             }
                         }
 
-                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.NameChange)
+                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.DeletedValueName)
                         {
                             bDisplayMessageBox = true;
                         }
 
-                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.DataChange)
+                        if (regChange.RegChangeType == RegistryValueNode.RegistryChangeType.NewValueData)
                         {
                             if (!regChange.NewData.Equals(string.Empty))
                             {
@@ -627,15 +627,15 @@ namespace RegistryEyeWitness
                 case "AllKeys":
                     lvMain.Items.Clear();
 
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKCU.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKCU.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKCU.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKCU.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
 
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKLM.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKLM.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKLM.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKLM.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
 
                     break;
 
@@ -643,12 +643,12 @@ namespace RegistryEyeWitness
                     if (type == OperationType.PopulateLv)
                     {
                         lvMain.Items.Clear();
-                        int iKeyCount = PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKCU.ToString());
+                        int iKeyCount = PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
                         UpdateStatusWithKeyCount(nodeName, iKeyCount);
                     }
                     else
                     {
-                        ReUsableCode.MyUsers32Helpers.User32Helpers.OpenKey(RegistryHelper.RegHives.HKCU.ToString() + @"\" + RegistryHelper.REGPATH_RUN,
+                        ReUsableCode.MyUsers32Helpers.User32Helpers.OpenKey(RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString() + @"\" + RegistryHelper.REGPATH_RUN,
                                                             "New Value 33");
                     }
                     break;
@@ -657,7 +657,7 @@ namespace RegistryEyeWitness
 
                 case "nHKLMRunEveryTime":
                     lvMain.Items.Clear();
-                    int keyCount = PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKLM.ToString());
+                    int keyCount = PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
                     UpdateStatusWithKeyCount(nodeName, keyCount);
                     break;
 
@@ -665,7 +665,7 @@ namespace RegistryEyeWitness
                 case "nHKCURunOnce":
                     lvMain.Items.Clear();
                     int keyCountX =
-                        PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKCU.ToString());
+                        PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
                     UpdateStatusWithKeyCount(nodeName, keyCountX);
                     break;
 
@@ -674,7 +674,7 @@ namespace RegistryEyeWitness
                 case "nHKLMRunOnce":
                     lvMain.Items.Clear();
                     int keyCountY =
-PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKLM.ToString());
+PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
                     UpdateStatusWithKeyCount(nodeName, keyCountY);
                     break;
 
@@ -682,31 +682,31 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
 
                 case "nAllUsers":
                     lvMain.Items.Clear();
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKLM.ToString());
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKLM.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUN, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
                     break;
 
 
 
                 case "nHKLMRunServices":
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKLM.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
                     break;
 
 
 
                 case "nHKCURunServices":
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKCU.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICES, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
                     break;
 
 
 
                 case "nHKLMRunServicesOnce":
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKLM.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKEY_LOCAL_MACHINE.ToString());
                     break;
 
 
                 case "nHCURunServicesOnce":
-                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKCU.ToString());
+                    PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNSERVICESONCE, RegistryHelper.RegHives.HKEY_CURRENT_USER.ToString());
                     break;
 
                 default:
@@ -1104,14 +1104,14 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
             if (bRegistered == false)
             {
                 ProductRegistration productReg =
-                    new ProductRegistration(System.Reflection.Assembly.GetExecutingAssembly(), Products.CompanyProducts.FenreRel);
+                    new ProductRegistration(System.Reflection.Assembly.GetExecutingAssembly(), Products.CompanyProducts.RegistryBouncer);
                 productReg.ShowDialog();
                 bRegistered =
                     LicenseGeneratorHelper.HasValidLicense(System.Reflection.Assembly.GetExecutingAssembly());
 
                 if (bRegistered == false)
                 {
-                    bool bx = TrialWare.HasTrialWareExpired(Products.CompanyProducts.FenreRel);
+                    bool bx = TrialWare.HasTrialWareExpired(Products.CompanyProducts.RegistryBouncer);
 
                     if (bx == false)
                     {

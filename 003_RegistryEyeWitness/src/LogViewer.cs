@@ -31,7 +31,7 @@ namespace RegistryEyeWitness
             if (action == ReUsableCode.RegistryHelpers.RegistryValueNode.Action.Denied)
                 return ("This action was denied");
 
-            if (action == ReUsableCode.RegistryHelpers.RegistryValueNode.Action.NoActionTaken)
+            if (action == ReUsableCode.RegistryHelpers.RegistryValueNode.Action.NoAction)
                 return ("No action was taken");
 
             return "";
@@ -88,14 +88,14 @@ namespace RegistryEyeWitness
 
                 switch(rcl.RegValueNode.RegChangeType)
                 {
-                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.Deleted:
+                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.DeletedValueName:
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
                         IntrusionMessage(origFontBold, boldFont);
                         rtxbLog.AppendText("This value along with its command was deleted" + Environment.NewLine);
                         rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFontBold, boldFont));
                         break;
 
-                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.Changed:
+                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueData:
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
                         rtxbLog.SelectionFont = boldFont;
                         IntrusionMessage(origFontBold, boldFont);
@@ -111,12 +111,12 @@ namespace RegistryEyeWitness
                         rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFontBold, boldFont));
                         break;
 
-                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.ChangedData:
+                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueDataType:
                         rtxbLog.AppendText("The command's datatype was changed:" + Environment.NewLine);
                         break;
 
-                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.Added:
-                        rtxbLog.AppendText(rcl.RegValueNode.ToStringNewData() + Environment.NewLine);
+                    case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueName:
+                        rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
                         rtxbLog.SelectionFont = boldFont;
                         IntrusionMessage(origFontBold, boldFont);
                         rtxbLog.SelectionFont = origFontBold;

@@ -40,10 +40,10 @@ namespace Security.Tests
             Assert.False(RegistryHelper.DoesRegPathExist("HKEY_CURRENT_USER", TestKey + @"\Missing"));
         }
 
-        [Fact]
-        public void FindAlteredKeys_FindsAddedChangedAndDeletedValues()
+        // Snapshots a key holding Kept, Changed and Deleted, then adds Added, changes Changed and deletes Deleted.
+        internal static RegistryKeySnapShot AlterTestKey(string subKey)
         {
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(TestKey);
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(subKey);
             key.SetValue("Kept", "kept.exe");
             key.SetValue("Changed", "old.exe");
             key.SetValue("Deleted", "gone.exe");
@@ -51,18 +51,33 @@ namespace Security.Tests
 
             REGISTRYKEYTOMONITOR toMonitor = new REGISTRYKEYTOMONITOR();
             toMonitor.Hive = "HKEY_CURRENT_USER";
-            toMonitor.Path = TestKey;
+            toMonitor.Path = subKey;
             toMonitor.MonAllKeys = true;
             toMonitor.Keys = new ArrayList();
-            RegistryKeySnapShot snapShot = new RegistryKeySnapShot(RegistryHive.CurrentUser, TestKey, toMonitor);
+            RegistryKeySnapShot snapShot = new RegistryKeySnapShot(RegistryHive.CurrentUser, subKey, toMonitor);
             snapShot.TakeRegistryKeySnapShot();
             Assert.Empty(snapShot.FindAlteredKeys());
 
-            key = Registry.CurrentUser.OpenSubKey(TestKey, true);
+            key = Registry.CurrentUser.OpenSubKey(subKey, true);
             key.SetValue("Added", "new.exe");
             key.SetValue("Changed", "evil.exe");
             key.DeleteValue("Deleted");
             key.Close();
+            return snapShot;
+        }
+
+        internal static RegistryValueNode Find(ArrayList nodes, string valueName)
+        {
+            foreach (RegistryValueNode node in nodes)
+                if (node.ValueName == valueName)
+                    return node;
+            throw new Xunit.Sdk.XunitException("no change for " + valueName);
+        }
+
+        [Fact]
+        public void FindAlteredKeys_FindsAddedChangedAndDeletedValues()
+        {
+            RegistryKeySnapShot snapShot = AlterTestKey(TestKey);
 
             ArrayList altered = snapShot.FindAlteredKeys();
             Assert.Equal(3, altered.Count);
@@ -79,14 +94,6 @@ namespace Security.Tests
             Assert.Equal(RegistryValueKind.String, deleted.DataType);
 
             Assert.Empty(snapShot.FindAlteredKeys());
-        }
-
-        private static RegistryValueNode Find(ArrayList nodes, string valueName)
-        {
-            foreach (RegistryValueNode node in nodes)
-                if (node.ValueName == valueName)
-                    return node;
-            throw new Xunit.Sdk.XunitException("no change for " + valueName);
         }
     }
 }

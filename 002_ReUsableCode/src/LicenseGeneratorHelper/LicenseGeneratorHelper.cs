@@ -35,7 +35,7 @@ namespace ReUsableCode.LicenseGeneratorHelper
                     return licensesData.Split(',');
                 }
             }
-            return null;
+            return new string[0];
         }
 
         public static string ReadLicense()

@@ -1,0 +1,175 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using ReUsableCode.ProductsHelper;
+using ReUsableCode.RegistryHelpers;
+using ReUsableCode.TrialWareHelper;
+using ReUsableCode.UI;
+using RegistryEyeWitness;
+using Xunit;
+
+namespace Security.Tests
+{
+    // RegistryEyeWitness as it starts from the folder that holds m.xml: the trial file, the archive and
+    // the key counts are put back afterwards, and so is the test key.
+    public class RegistryEyeWitnessTests : IDisposable
+    {
+        private const string TestKey = RegistryHelperTests.TestKey + @"\EyeWitness";
+        private readonly string oldDirectory = Environment.CurrentDirectory;
+        private readonly TestFiles saved;
+
+        public RegistryEyeWitnessTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            saved = new TestFiles(TrialWareTests.FileRB,
+                Path.Combine(Environment.CurrentDirectory, "RegChangeArchive.txt"),
+                Path.Combine(Environment.CurrentDirectory, "KeyCount.txt"));
+            Form1.ArchiveLog = new ArrayList();
+            Form1.IgnoreKeys = new ArrayList();
+        }
+
+        public void Dispose()
+        {
+            saved.Restore();
+            Environment.CurrentDirectory = oldDirectory;
+            Registry.CurrentUser.DeleteSubKeyTree(RegistryHelperTests.TestKey, false);
+        }
+
+        private static Form1 StartForm1()
+        {
+            FormTestHelpers.CloseWhenShown<ProductRegistration>();
+            Form1 form = new Form1();
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void Start_WithoutTrial_ClosesAfterTheRegistrationDialog()
+        {
+            Form1 form = StartForm1();
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void Start_WithTrial_OpensTheMainWindow_AndReadsBackTheArchiveItSaved()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            Form1 form = StartForm1();
+            Assert.False(form.IsDisposed);
+            Assert.Equal("RegistryEyeWitness 1.0", form.Text);
+
+            RegistryChangeLog rcl = new RegistryChangeLog();
+            rcl.Comments = "seen at install";
+            rcl.RegValueNode = new RegistryValueNode();
+            rcl.RegValueNode.ValueName = "Updater";
+            rcl.RegValueNode.ActionTaken = RegistryValueNode.Action.Denied;
+            Form1.ArchiveLog.Add(rcl);
+            form.Close();
+
+            Form1.ArchiveLog = new ArrayList();
+            form = StartForm1();
+            Assert.Single(Form1.ArchiveLog);
+            RegistryChangeLog read = (RegistryChangeLog)Form1.ArchiveLog[0];
+            Assert.Equal("seen at install", read.Comments);
+            Assert.Equal("Updater", read.RegValueNode.ValueName);
+            Assert.Equal(RegistryValueNode.Action.Denied, read.RegValueNode.ActionTaken);
+            form.Close();
+        }
+
+        [Fact]
+        public void ChangeDetails_Deny_PutsBackAddedChangedAndDeletedValues()
+        {
+            ArrayList altered = RegistryHelperTests.AlterTestKey(TestKey).FindAlteredKeys();
+
+            foreach (RegistryValueNode node in altered)
+            {
+                ChangeDetails cd = new ChangeDetails(node);
+                FormTestHelpers.Call(cd, "btnDeny_Click", null, EventArgs.Empty);
+            }
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(TestKey);
+            Assert.Null(key.GetValue("Added"));
+            Assert.Equal("old.exe", key.GetValue("Changed"));
+            Assert.Equal("gone.exe", key.GetValue("Deleted"));
+            Assert.Equal(RegistryValueKind.String, key.GetValueKind("Deleted"));
+            key.Close();
+
+            Assert.Equal(3, Form1.ArchiveLog.Count);
+            Assert.Equal(3, Form1.IgnoreKeys.Count);
+            foreach (RegistryChangeLog rcl in Form1.ArchiveLog)
+            {
+                Assert.Equal(RegistryValueNode.Action.Denied, rcl.RegValueNode.ActionTaken);
+                Assert.Contains(rcl.RegValueNode, altered.ToArray());
+                Assert.NotNull(rcl.TimeStampDate);
+            }
+        }
+
+        [Fact]
+        public void ChangeDetails_Accept_KeepsTheChange_AndASimulationLogsNothing()
+        {
+            ArrayList altered = RegistryHelperTests.AlterTestKey(TestKey).FindAlteredKeys();
+            RegistryValueNode added = RegistryHelperTests.Find(altered, "Added");
+
+            ChangeDetails cd = new ChangeDetails(added);
+            FormTestHelpers.Field<TextBox>(cd, "txtComments").Text = "my updater";
+            FormTestHelpers.Call(cd, "btnAccept_Click", null, EventArgs.Empty);
+
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(TestKey);
+            Assert.Equal("new.exe", key.GetValue("Added"));
+            key.Close();
+            Assert.Empty(Form1.IgnoreKeys);
+            RegistryChangeLog rcl = (RegistryChangeLog)Assert.Single(Form1.ArchiveLog);
+            Assert.Same(added, rcl.RegValueNode);
+            Assert.Equal(RegistryValueNode.Action.Accepted, added.ActionTaken);
+            Assert.Equal("my updater", rcl.Comments);
+
+            FormTestHelpers.Call(new ChangeDetails(), "btnDeny_Click", null, EventArgs.Empty);
+            Assert.Single(Form1.ArchiveLog);
+            Assert.Empty(Form1.IgnoreKeys);
+        }
+
+        [Fact]
+        public void LogViewer_DescribesEachChangeType()
+        {
+            ArrayList log = new ArrayList();
+            log.Add(LogEntry("Gone", RegistryValueNode.RegistryChangeType.DeletedValueName, RegistryValueNode.Action.Denied));
+            log.Add(LogEntry("Swapped", RegistryValueNode.RegistryChangeType.NewValueData, RegistryValueNode.Action.Accepted));
+            log.Add(LogEntry("Retyped", RegistryValueNode.RegistryChangeType.NewValueDataType, RegistryValueNode.Action.NoAction));
+            log.Add(LogEntry("Fresh", RegistryValueNode.RegistryChangeType.NewValueName, RegistryValueNode.Action.NoAction));
+
+            string text = FormTestHelpers.Field<RichTextBox>(new LogViewer(log), "rtxbLog").Text;
+
+            Assert.Contains("Time: 12/18/2026 11:32:00", text);
+            Assert.Contains("Value Name: Gone", text);
+            Assert.Contains("This value along with its command was deleted", text);
+            Assert.Contains("Action Taken:This action was denied", text);
+            Assert.Contains("The command was changed from: Swapped-old.exe To Swapped-new.exe", text);
+            Assert.Contains("Action Taken:This action was accepted", text);
+            Assert.Contains("The command's datatype was changed:", text);
+            Assert.Contains("Command: Fresh-old.exe", text);
+            Assert.Contains("The Value Name Fresh was newly added", text);
+            Assert.Contains("Action Taken:No action was taken", text);
+            Assert.Contains("Comments: about Fresh", text);
+        }
+
+        private static RegistryChangeLog LogEntry(string valueName, RegistryValueNode.RegistryChangeType type, RegistryValueNode.Action action)
+        {
+            RegistryChangeLog rcl = new RegistryChangeLog();
+            rcl.RegValueNode = new RegistryValueNode();
+            rcl.RegValueNode.Hive = "HKEY_CURRENT_USER";
+            rcl.RegValueNode.SubPath = RegistryHelper.REGPATH_RUN;
+            rcl.RegValueNode.ValueName = valueName;
+            rcl.RegValueNode.DataType = RegistryValueKind.String;
+            rcl.RegValueNode.Data = valueName + "-old.exe";
+            rcl.RegValueNode.NewData = valueName + "-new.exe";
+            rcl.RegValueNode.RegChangeType = type;
+            rcl.RegValueNode.ActionTaken = action;
+            rcl.Comments = "about " + valueName;
+            rcl.TimeStampDate = "12/18/2026";
+            rcl.TimeStampTime = "11:32:00";
+            return rcl;
+        }
+    }
+}
