@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -26,8 +28,8 @@ namespace Security.Tests
             return (T)target.GetType().GetField(name, Any).GetValue(target);
         }
 
-        // Closes each dialog of type T as soon as it is shown modally.
-        public static void CloseWhenShown<T>() where T : Form
+        // Closes the next dialog of type T as soon as it is shown, after handing it to seen.
+        public static void CloseWhenShown<T>(Action<T> seen = null) where T : Form
         {
             EventHandler closer = null;
             closer = delegate
@@ -37,12 +39,50 @@ namespace Security.Tests
                     if (f is T)
                     {
                         Application.Idle -= closer;
+                        if (seen != null)
+                            seen((T)f);
                         f.Close();
                         return;
                     }
                 }
             };
             Application.Idle += closer;
+        }
+
+        // Pumps the message loop until a form of type T is open, or the seconds run out.
+        public static T WaitForForm<T>(int seconds) where T : Form
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                foreach (Form f in Application.OpenForms)
+                    if (f is T)
+                        return (T)f;
+                System.Threading.Thread.Sleep(50);
+            }
+            return null;
+        }
+
+        // Another process (Mono's C# shell) opens a key of the current user's registry as "key" and runs the statements.
+        public static void WriteRegistryFromAnotherProcess(string subKey, string statements)
+        {
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, "var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@\"" + subKey + "\");\n"
+                + statements + "\nkey.Close();\n");
+            try
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("csharp", script);
+                psi.UseShellExecute = false;
+                Process p = Process.Start(psi);
+                p.WaitForExit();
+                if (p.ExitCode != 0)
+                    throw new InvalidOperationException("csharp failed: " + statements);
+            }
+            finally
+            {
+                File.Delete(script);
+            }
         }
     }
 }

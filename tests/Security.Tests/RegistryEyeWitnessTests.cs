@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using ReUsableCode.ProductsHelper;
@@ -19,6 +20,7 @@ namespace Security.Tests
         private const string TestKey = RegistryHelperTests.TestKey + @"\EyeWitness";
         private readonly string oldDirectory = Environment.CurrentDirectory;
         private readonly TestFiles saved;
+        private readonly TestRegistryValues run = new TestRegistryValues(RegistryHelper.REGPATH_RUN);
 
         public RegistryEyeWitnessTests()
         {
@@ -33,6 +35,7 @@ namespace Security.Tests
         public void Dispose()
         {
             saved.Restore();
+            run.Restore();
             Environment.CurrentDirectory = oldDirectory;
             Registry.CurrentUser.DeleteSubKeyTree(RegistryHelperTests.TestKey, false);
         }
@@ -75,6 +78,72 @@ namespace Security.Tests
             Assert.Equal("seen at install", read.Comments);
             Assert.Equal("Updater", read.RegValueNode.ValueName);
             Assert.Equal(RegistryValueNode.Action.Denied, read.RegValueNode.ActionTaken);
+            form.Close();
+        }
+
+        [Fact]
+        public void Monitoring_AnAddedRunValueOpensChangeDetails_AndDenyIsNotSeenAgain()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            Form1 form = StartForm1();
+            FormTestHelpers.Call(form, "btnMonitor_Click", null, EventArgs.Empty);
+            Assert.Equal("4 Points being monitored.", FormTestHelpers.Field<Label>(form, "lblMonitorCount").Text);
+            System.Threading.Thread.Sleep(1000);
+
+            FormTestHelpers.WriteRegistryFromAnotherProcess(RegistryHelper.REGPATH_RUN, "key.SetValue(\"Intruder\", @\"C:\\Temp\\intruder.exe\");");
+            ChangeDetails cd = FormTestHelpers.WaitForForm<ChangeDetails>(10);
+            Assert.NotNull(cd);
+            RegistryValueNode node = FormTestHelpers.Field<RegistryValueNode>(cd, "_regValueNode");
+            Assert.Equal("Intruder", node.ValueName);
+            Assert.Equal(RegistryValueNode.RegistryChangeType.NewValueName, node.RegChangeType);
+
+            FormTestHelpers.Call(cd, "btnDeny_Click", null, EventArgs.Empty);
+            Assert.Null(FormTestHelpers.WaitForForm<ChangeDetails>(3));
+            Assert.Empty(Form1.IgnoreKeys);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN);
+            Assert.Null(key.GetValue("Intruder"));
+            key.Close();
+
+            FormTestHelpers.Call(form, "btnMonitor_Click", null, EventArgs.Empty);
+            Assert.Equal("0 points being monitored.", FormTestHelpers.Field<Label>(form, "lblMonitorCount").Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void StartUpItems_ListedWithDetails_AddedAndRemoved()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN, true);
+            key.SetValue("Updater", @"C:\Program Files\Updater\upd.exe /silent");
+            key.Close();
+            Form1 form = StartForm1();
+            ListView lvMain = FormTestHelpers.Field<ListView>(form, "lvMain");
+            Assert.NotEqual(IntPtr.Zero, lvMain.Handle); // Mono's ListView keeps a selection once its handle exists
+            Type operationType = typeof(Form1).GetNestedType("OperationType", System.Reflection.BindingFlags.NonPublic);
+
+            FormTestHelpers.Call(form, "PopulateLvWithKeys", "nHKCURunEveryTime", Enum.Parse(operationType, "PopulateLv"));
+            ListViewItem item = Assert.Single(lvMain.Items.Cast<ListViewItem>());
+            Assert.Equal("Updater", item.Text);
+            Assert.Equal(@"C:\Program Files\Updater\upd.exe /silent", item.SubItems[2].Text);
+            Assert.Equal("", item.SubItems[1].Text);
+            Assert.Equal("nHKCURunEveryTime", item.SubItems[3].Tag);
+
+            string details = null;
+            item.Selected = true;
+            FormTestHelpers.CloseWhenShown<StartUpKeyDetails>(d => details = FormTestHelpers.Field<Label>(d, "lblFilePath").Text);
+            FormTestHelpers.Call(form, "miLVMainInfo_Click", null, EventArgs.Empty);
+            Assert.Equal(@"File: C:\Program Files\Updater\upd.exe", details);
+
+            Form1.AddStartUpProgram("/usr/local/bin/helper.exe", "HKEY_CURRENT_USER", RegistryHelper.REGPATH_RUN);
+            FormTestHelpers.Call(form, "miLVMainRefresh_Click", null, EventArgs.Empty);
+            Assert.Equal(2, lvMain.Items.Count);
+
+            lvMain.Items.Cast<ListViewItem>().First(i => i.Text == "Updater").Selected = true;
+            FormTestHelpers.Call(form, "miLVMainDelete_Click", null, EventArgs.Empty);
+            key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN);
+            Assert.Equal(new[] { "helper.exe" }, key.GetValueNames());
+            key.Close();
+            Assert.Single(lvMain.Items.Cast<ListViewItem>());
             form.Close();
         }
 
