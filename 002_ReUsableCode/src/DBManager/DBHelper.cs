@@ -6,7 +6,9 @@ namespace ReUsableCode.DBManager
 {
     public class DBHelper
     {
-        static string cs = @"Data Source =dbhost.example\FenreRel; Database = FenreRelCom; Trusted_Connection=True;";
+        // The setting DBHELPER_CONNECTION_STRING (an environment variable) points it elsewhere.
+        static string cs = System.Environment.GetEnvironmentVariable("DBHELPER_CONNECTION_STRING")
+            ?? @"Data Source =dbhost.example\FenreRel; Database = FenreRelCom; Trusted_Connection=True;";
         public static int AddGuids(int producttype, string guid)
         {
            SqlConnection conn = new SqlConnection(cs);
