@@ -1142,8 +1142,8 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
             {
                 SerializeKeyCount();
                 RegistryChangeLog.SerializeRegChanges(alArchiveLog,regChangeArchivePath);
-                niMain.Dispose();
             } 
+            niMain.Dispose();
         }
 
         #region Form Minimize to notification tray.
