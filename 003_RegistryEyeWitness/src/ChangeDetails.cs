@@ -13,7 +13,8 @@ namespace RegistryEyeWitness
         public ChangeDetails(RegistryValueNode regValueNode)
         {
             InitializeComponent();
-            _regValueNode = regValueNode;
+            // The snapshot goes on rewriting the node it found: keep the change as it is shown.
+            _regValueNode = regValueNode.Clone(new RegistryValueNode());
             PopulateInterface();
         }
 

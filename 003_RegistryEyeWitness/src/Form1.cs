@@ -183,8 +183,7 @@ namespace RegistryEyeWitness
 
                     if (ignoreKeys.Count > 0)
                     {
-                        RegistryValueNode.HasValueName(IgnoreKeys, regChange);
-                        bIgnoreKeyChange = true;
+                        bIgnoreKeyChange = RegistryValueNode.HasValueName(IgnoreKeys, regChange);
                         iIgnoreIndex = RegistryValueNode.FindValueNameIndex(IgnoreKeys, regChange);
                     }
                     if (!bIgnoreKeyChange)

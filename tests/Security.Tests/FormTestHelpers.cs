@@ -49,15 +49,15 @@ namespace Security.Tests
             Application.Idle += closer;
         }
 
-        // Pumps the message loop until a form of type T is open, or the seconds run out.
-        public static T WaitForForm<T>(int seconds) where T : Form
+        // Pumps the message loop until a form of type T (and, if given, one that fits) is open, or the seconds run out.
+        public static T WaitForForm<T>(int seconds, Func<T, bool> fits = null) where T : Form
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < end)
             {
                 Application.DoEvents();
                 foreach (Form f in Application.OpenForms)
-                    if (f is T)
+                    if (f is T && (fits == null || fits((T)f)))
                         return (T)f;
                 System.Threading.Thread.Sleep(50);
             }

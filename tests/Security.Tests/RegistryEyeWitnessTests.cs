@@ -82,7 +82,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Monitoring_AnAddedRunValueOpensChangeDetails_AndDenyIsNotSeenAgain()
+        public void Monitoring_AnAddedRunValueOpensChangeDetails_AndDenyIsLoggedAsTheAddition_AndNotSeenAgain()
         {
             TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
             Form1 form = StartForm1();
@@ -100,12 +100,43 @@ namespace Security.Tests
             FormTestHelpers.Call(cd, "btnDeny_Click", null, EventArgs.Empty);
             Assert.Null(FormTestHelpers.WaitForForm<ChangeDetails>(3));
             Assert.Empty(Form1.IgnoreKeys);
+            RegistryValueNode logged = ((RegistryChangeLog)Assert.Single(Form1.ArchiveLog)).RegValueNode;
+            Assert.Equal(RegistryValueNode.RegistryChangeType.NewValueName, logged.RegChangeType);
+            Assert.Equal(RegistryValueNode.Action.Denied, logged.ActionTaken);
             RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN);
             Assert.Null(key.GetValue("Intruder"));
             key.Close();
 
             FormTestHelpers.Call(form, "btnMonitor_Click", null, EventArgs.Empty);
             Assert.Equal("0 points being monitored.", FormTestHelpers.Field<Label>(form, "lblMonitorCount").Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void Monitoring_DenyOfAnAdditionAlreadyDeleted_LeavesItDeleted_AndTheNextChangeOpensChangeDetails()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            Form1 form = StartForm1();
+            FormTestHelpers.Call(form, "btnMonitor_Click", null, EventArgs.Empty);
+            System.Threading.Thread.Sleep(1000);
+
+            FormTestHelpers.WriteRegistryFromAnotherProcess(RegistryHelper.REGPATH_RUN, "key.SetValue(\"Dropper\", \"dropper.exe\");");
+            ChangeDetails added = FormTestHelpers.WaitForForm<ChangeDetails>(10);
+            FormTestHelpers.WriteRegistryFromAnotherProcess(RegistryHelper.REGPATH_RUN, "key.DeleteValue(\"Dropper\");");
+            ChangeDetails deleted = FormTestHelpers.WaitForForm<ChangeDetails>(10, cd => cd != added);
+            Assert.NotNull(deleted);
+            FormTestHelpers.Call(added, "btnDeny_Click", null, EventArgs.Empty);
+            deleted.Close();
+            Assert.Null(FormTestHelpers.WaitForForm<ChangeDetails>(3));
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN);
+            Assert.Null(key.GetValue("Dropper"));
+            key.Close();
+
+            FormTestHelpers.WriteRegistryFromAnotherProcess(RegistryHelper.REGPATH_RUN, "key.SetValue(\"Zfile\", \"zfile.exe\");");
+            ChangeDetails next = FormTestHelpers.WaitForForm<ChangeDetails>(10);
+            Assert.NotNull(next);
+            Assert.Equal("Zfile", FormTestHelpers.Field<RegistryValueNode>(next, "_regValueNode").ValueName);
+            next.Close();
             form.Close();
         }
 
@@ -152,10 +183,13 @@ namespace Security.Tests
         {
             ArrayList altered = RegistryHelperTests.AlterTestKey(TestKey).FindAlteredKeys();
 
-            foreach (RegistryValueNode node in altered)
+            for (int i = 0; i < altered.Count; i++)
             {
-                ChangeDetails cd = new ChangeDetails(node);
-                FormTestHelpers.Call(cd, "btnDeny_Click", null, EventArgs.Empty);
+                RegistryValueNode node = (RegistryValueNode)altered[i];
+                FormTestHelpers.Call(new ChangeDetails(node), "btnDeny_Click", null, EventArgs.Empty);
+                RegistryValueNode logged = ((RegistryChangeLog)Form1.ArchiveLog[i]).RegValueNode;
+                Assert.Equal(node.ValueName, logged.ValueName);
+                Assert.Equal(node.RegChangeType, logged.RegChangeType);
             }
 
             RegistryKey key = Registry.CurrentUser.OpenSubKey(TestKey);
@@ -170,7 +204,6 @@ namespace Security.Tests
             foreach (RegistryChangeLog rcl in Form1.ArchiveLog)
             {
                 Assert.Equal(RegistryValueNode.Action.Denied, rcl.RegValueNode.ActionTaken);
-                Assert.Contains(rcl.RegValueNode, altered.ToArray());
                 Assert.NotNull(rcl.TimeStampDate);
             }
         }
@@ -190,8 +223,9 @@ namespace Security.Tests
             key.Close();
             Assert.Empty(Form1.IgnoreKeys);
             RegistryChangeLog rcl = (RegistryChangeLog)Assert.Single(Form1.ArchiveLog);
-            Assert.Same(added, rcl.RegValueNode);
-            Assert.Equal(RegistryValueNode.Action.Accepted, added.ActionTaken);
+            Assert.Equal("Added", rcl.RegValueNode.ValueName);
+            Assert.Equal(RegistryValueNode.RegistryChangeType.NewValueName, rcl.RegValueNode.RegChangeType);
+            Assert.Equal(RegistryValueNode.Action.Accepted, rcl.RegValueNode.ActionTaken);
             Assert.Equal("my updater", rcl.Comments);
 
             FormTestHelpers.Call(new ChangeDetails(), "btnDeny_Click", null, EventArgs.Empty);
