@@ -179,11 +179,10 @@ namespace RegistryEyeWitness
                 {
                     RegistryValueNode regChange = (RegistryValueNode) alAlteredKeys[x];
 
-                    bIgnoreKeyChange = IgnoreKeys.Contains(regChange);
+                    bIgnoreKeyChange = RegistryValueNode.HasValueName(IgnoreKeys, regChange);
 
                     if (ignoreKeys.Count > 0)
                     {
-                        bIgnoreKeyChange = RegistryValueNode.HasValueName(IgnoreKeys, regChange);
                         iIgnoreIndex = RegistryValueNode.FindValueNameIndex(IgnoreKeys, regChange);
                     }
                     if (!bIgnoreKeyChange)

@@ -113,7 +113,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Monitoring_DenyOfAnAdditionAlreadyDeleted_LeavesItDeleted_AndTheNextChangeOpensChangeDetails()
+        public void Monitoring_DenyOfAnAdditionAlreadyDeleted_LeavesItDeleted_AndTheNextChangesOpenChangeDetailsAsTheyAre()
         {
             TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
             Form1 form = StartForm1();
@@ -136,6 +136,11 @@ namespace Security.Tests
             ChangeDetails next = FormTestHelpers.WaitForForm<ChangeDetails>(10);
             Assert.NotNull(next);
             Assert.Equal("Zfile", FormTestHelpers.Field<RegistryValueNode>(next, "_regValueNode").ValueName);
+            next.Close();
+
+            FormTestHelpers.WriteRegistryFromAnotherProcess(RegistryHelper.REGPATH_RUN, "key.DeleteValue(\"Zfile\");");
+            next = FormTestHelpers.WaitForForm<ChangeDetails>(10);
+            Assert.Equal(RegistryValueNode.RegistryChangeType.DeletedValueName, FormTestHelpers.Field<RegistryValueNode>(next, "_regValueNode").RegChangeType);
             next.Close();
             form.Close();
         }
