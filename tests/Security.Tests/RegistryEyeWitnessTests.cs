@@ -56,6 +56,67 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Registration_RefusesAnEmptyAndAMadeUpKey_StoresNone_AndGoesOnToTheTrialCheck()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            ArrayList messages = new ArrayList();
+            FormTestHelpers.CloseWhenShown<ProductRegistration>(reg =>
+            {
+                foreach (string key in new string[] { "", "ABCD-1234-EFGH-5678" })
+                {
+                    FormTestHelpers.Field<TextBox>(reg, "txtLicense").Text = key;
+                    FormTestHelpers.CloseWhenShown<Form>(box =>
+                    {
+                        messages.Add(FormTestHelpers.Field<string>(box, "msgbox_text"));
+                        box.Controls.OfType<Button>().Single().PerformClick();
+                    }, box => box.GetType().Name == "MessageBoxForm");
+                    FormTestHelpers.Call(reg, "btnRegister_Click", null, EventArgs.Empty);
+                }
+            });
+            Form1 form = new Form1();
+            form.Show();
+
+            Assert.Equal(new object[] { "The license key you entered is not valid.", "The license key you entered is not valid." }, messages.ToArray());
+            Assert.False(File.Exists(ReUsableCode.LicenseGeneratorHelper.LicenseGeneratorHelper.licenseFile));
+            Assert.False(form.IsDisposed);
+            form.Close();
+        }
+
+        [Fact]
+        public void About_ShowsTheProgramsTitleProductVersionCopyrightCompanyAndDescription()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            Form1 form = StartForm1();
+            string[] shown = null;
+            FormTestHelpers.CloseWhenShown<AboutBox>(a => shown = new string[] { a.Text,
+                FormTestHelpers.Field<Label>(a, "lblProductName").Text, FormTestHelpers.Field<Label>(a, "lblVersion").Text,
+                FormTestHelpers.Field<Label>(a, "lblCopyright").Text, FormTestHelpers.Field<Label>(a, "lblCompanyName").Text,
+                FormTestHelpers.Field<TextBox>(a, "txtDescription").Text });
+            FormTestHelpers.Field<ToolStripMenuItem>(form, "miAbout").PerformClick();
+
+            Assert.Equal(new string[] { "About RegistryEyeWitness", "RegistryEyeWitness", "Version 1.0.0.0", "Copyright © Security 2026",
+                "Security", "Watches the startup keys of the registry and asks before a change to them stays." }, shown);
+            form.Close();
+        }
+
+        [Fact]
+        public void Tray_MinimisingLeavesTheTaskbar_AndDoubleClickingTheTrayIconRestores()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            Form1 form = StartForm1();
+            FormTestHelpers.PumpUntil(1, () => false); // the window manager takes the window
+            form.WindowState = FormWindowState.Minimized;
+            FormTestHelpers.PumpUntil(5, () => !form.ShowInTaskbar && form.WindowState == FormWindowState.Minimized);
+            Assert.False(form.ShowInTaskbar);
+            Assert.Equal(FormWindowState.Minimized, form.WindowState);
+
+            FormTestHelpers.Call(FormTestHelpers.Field<NotifyIcon>(form, "niMain"), "OnDoubleClick", EventArgs.Empty);
+            FormTestHelpers.PumpUntil(2, () => false); // the window manager maps the window again
+            Assert.Equal(FormWindowState.Normal, form.WindowState);
+            form.Close();
+        }
+
+        [Fact]
         public void Start_WithTrial_OpensTheMainWindow_AndReadsBackTheArchiveItSaved()
         {
             TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
