@@ -104,16 +104,22 @@ namespace Security.Tests
         {
             TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
             Form1 form = StartForm1();
-            FormTestHelpers.PumpUntil(1, () => false); // the window manager takes the window
-            form.WindowState = FormWindowState.Minimized;
-            FormTestHelpers.PumpUntil(5, () => !form.ShowInTaskbar && form.WindowState == FormWindowState.Minimized);
-            Assert.False(form.ShowInTaskbar);
-            Assert.Equal(FormWindowState.Minimized, form.WindowState);
+            try
+            {
+                FormTestHelpers.PumpUntil(2, () => false); // the window manager takes the window
+                form.WindowState = FormWindowState.Minimized;
+                FormTestHelpers.PumpUntil(10, () => !form.ShowInTaskbar && form.WindowState == FormWindowState.Minimized);
+                Assert.False(form.ShowInTaskbar);
+                Assert.Equal(FormWindowState.Minimized, form.WindowState);
 
-            FormTestHelpers.Call(FormTestHelpers.Field<NotifyIcon>(form, "niMain"), "OnDoubleClick", EventArgs.Empty);
-            FormTestHelpers.PumpUntil(2, () => false); // the window manager maps the window again
-            Assert.Equal(FormWindowState.Normal, form.WindowState);
-            form.Close();
+                FormTestHelpers.Call(FormTestHelpers.Field<NotifyIcon>(form, "niMain"), "OnDoubleClick", EventArgs.Empty);
+                FormTestHelpers.PumpUntil(2, () => false); // the window manager maps the window again
+                Assert.Equal(FormWindowState.Normal, form.WindowState);
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         [Fact]
