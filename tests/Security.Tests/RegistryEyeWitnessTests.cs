@@ -104,6 +104,8 @@ namespace Security.Tests
         {
             TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
             Form1 form = StartForm1();
+            // Mono minimises a window only under a window manager: this test runs one for its own length.
+            System.Diagnostics.Process wm = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("jwm") { UseShellExecute = false });
             try
             {
                 FormTestHelpers.PumpUntil(2, () => false); // the window manager takes the window
@@ -119,6 +121,8 @@ namespace Security.Tests
             finally
             {
                 form.Close();
+                wm.Kill();
+                wm.WaitForExit();
             }
         }
 
