@@ -79,5 +79,18 @@ namespace Security.Tests
             Assert.Equal("HKEY_LOCAL_MACHINE", key.GetAttribute("Hive"));
             Assert.Equal(@"HKEY_LOCAL_MACHINE\Software\Microsoft\Windows\CurrentVersion\Run", key.InnerText);
         }
+
+        [Fact]
+        public void ShowContextMenu_AtAPointWithNoNode_ShowsNoMenu()
+        {
+            TreeView tv = new TreeView();
+            TreeViewHelper.BuildHierFromXml(tv, xmlPath, false, null);
+            Assert.NotEqual(IntPtr.Zero, tv.Handle);
+            ContextMenuStrip cms = new ContextMenuStrip();
+
+            new TreeViewHelper().ShowContextMenu(tv, new System.Drawing.Point(tv.Width - 1, tv.Height - 1), "favourites", cms);
+            Assert.Null(tv.SelectedNode);
+            Assert.Null(cms.Tag);
+        }
     }
 }

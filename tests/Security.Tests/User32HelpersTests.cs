@@ -19,7 +19,7 @@ namespace Security.Tests
                 tree + "WM_CHAR 'H'", tree + "WM_CHAR 'K'", tree + "WM_CHAR 'C'", tree + "WM_CHAR 'U'",
                 tree + "WM_KEYDOWN key 0x27",
                 tree + "WM_CHAR 'R'", tree + "WM_CHAR 'U'", tree + "WM_CHAR 'N'",
-                list + "WM_KEYDOWN key 0x05", list + "WM_CHAR 'G'", list + "WM_CHAR 'o'" }).ToArray();
+                list + "WM_KEYDOWN key 0x24", list + "WM_CHAR 'G'", list + "WM_CHAR 'o'" }).ToArray();
             Assert.Equal(expected, typed.Split('\n').Where(line => line.StartsWith("user32: ")).ToArray());
         }
     }

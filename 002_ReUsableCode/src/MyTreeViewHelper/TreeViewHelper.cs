@@ -116,8 +116,8 @@ namespace ReUsableCode.MyTreeViewHelper
                 else
                 {
                     // Adding node to Child.
-                    tvMain.SelectedNode.Nodes.Add(tn);
                     xParentNode.AppendChild(xNewElement);
+                    tvMain.SelectedNode.Nodes.Add(tn);
                 }
 
                 // Select Node in tree view
@@ -128,6 +128,7 @@ namespace ReUsableCode.MyTreeViewHelper
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                nodeId = string.Empty;
             }
 
             return nodeId;
@@ -252,7 +253,7 @@ namespace ReUsableCode.MyTreeViewHelper
         public void ShowContextMenu(TreeView tv, Point p, string tag, ContextMenuStrip cms)
         {
             tv.SelectedNode = tv.GetNodeAt(p.X, p.Y);
-            if (tv.SelectedNode.ImageIndex != 1)
+            if (tv.SelectedNode != null && tv.SelectedNode.ImageIndex != 1)
             {
                 cms.Tag = tag;
                 cms.Show(tv, p);

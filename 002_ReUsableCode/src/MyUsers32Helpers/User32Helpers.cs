@@ -5,9 +5,9 @@ namespace ReUsableCode.MyUsers32Helpers
     public class User32Helpers
     {
         public const uint WM_DOWN = 0x100;
-        public const int VK_HOME = 5;
+        public const int VK_HOME = 0x24;
         public const int SW_SHOW = 5;
-        public const int VK_DOWN = 0x27;
+        public const int VK_DOWN = 0x28;
         public const int WM_KEYDOWN = 0x100;
         public const int VK_LEFT = 0x25;
         public const int VK_RIGHT = 0x27;
@@ -45,7 +45,7 @@ namespace ReUsableCode.MyUsers32Helpers
         [DllImport("user32.dll", EntryPoint = "GetSafeHwnd")]
         public static extern int GetSafeHwnd(int hwndP);
 
-        [DllImport("user32.dll", EntryPoint = "GetwindowThreadProcessId")]
+        [DllImport("user32.dll", EntryPoint = "GetWindowThreadProcessId")]
         public static extern int GetwindowThreadProcessId(int hwndP, string lpdwProcressId);
 
         [DllImport("user32.dll", EntryPoint = "BringWindowToTop")]

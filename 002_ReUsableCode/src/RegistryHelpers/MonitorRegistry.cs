@@ -33,7 +33,8 @@ namespace ReUsableCode.RegistryHelpers
         public event EventHandler RegistryChanged;
         private void OnRegistryChanged(object sender, EventArgs e)
         {
-            RegistryChanged(sender, null);
+            if (RegistryChanged != null)
+                RegistryChanged(sender, null);
         }
 
         public void Stop()
@@ -69,6 +70,7 @@ namespace ReUsableCode.RegistryHelpers
                     else
                     {
                         RegistryHelper.RegCloseKey(_openedKey);
+                        monitorEvent.Close();
                         Thread.CurrentThread.Abort();
                     }
                 }

@@ -140,8 +140,9 @@ namespace ReUsableCode.RegistryHelpers
                     {
                         col = regExpHive.Matches(regKey.GetValue(vNames[vNameCount]).ToString());
 
-                        if (col.Count > 0)
-                            hive = col[0].Value;
+                        if (col.Count == 0)
+                            continue;
+                        hive = col[0].Value;
                         
                         idTag = System.Guid.NewGuid().ToString();
                         xmlKeyNode = mainDoc.CreateElement("Key");

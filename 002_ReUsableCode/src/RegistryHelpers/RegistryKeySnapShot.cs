@@ -55,9 +55,9 @@ namespace ReUsableCode.RegistryHelpers
 		{
 			RegistryKey RootKey = RegistryHelper.ConvertRegistryHiveToRegistryKey(hive);
 			RootKey = RootKey.OpenSubKey(subPath);
+			snapShot = new ArrayList();
             if (RootKey != null)
 			{
-				snapShot = new ArrayList();
 				{
 					if (!this.RegistryKeyToMonitor.MonitorForNewSubKeys)
 					{
@@ -90,6 +90,7 @@ namespace ReUsableCode.RegistryHelpers
 						for(int i = 0; i < subKeys.Length; i++)
 						{
 							RegistryValueNode valueNode = new RegistryValueNode();
+							valueNode.ValueName = subKeys[i];
 							valueNode.Hive = RegistryHelper.GetRootKeyAsStringFromFullPath(RootKey.Name);
 							valueNode.SubPath = subPath;	
 							snapShot.Add(valueNode);
@@ -137,7 +138,12 @@ namespace ReUsableCode.RegistryHelpers
                         if (found)
                         {
                             RegistryValueNode rvn = FindRegistryValueNode(FocusKeys[i].ToString());
-                            if (!rvn.Equals(rvnCurrent))
+                            if (rvn == null)
+                            {
+                                rvnCurrent.RegChangeType = RegistryValueNode.RegistryChangeType.NewValueName;
+                                al.Add(rvnCurrent);
+                            }
+                            else if (!rvn.Equals(rvnCurrent))
                             {
                                 rvnCurrent.NewData = rvnCurrent.Data;
                                 rvnCurrent.Data = rvn.Data;
@@ -146,7 +152,12 @@ namespace ReUsableCode.RegistryHelpers
                         }
                         else
                         {
-                            rvnCurrent.RegChangeType = RegistryValueNode.RegistryChangeType.DeletedValueName;
+                            rvnCurrent = FindRegistryValueNode(FocusKeys[i].ToString());
+                            if (rvnCurrent != null)
+                            {
+                                rvnCurrent.RegChangeType = RegistryValueNode.RegistryChangeType.DeletedValueName;
+                                al.Add(rvnCurrent);
+                            }
                         }
                     }
                 }
@@ -412,16 +423,16 @@ namespace ReUsableCode.RegistryHelpers
 							rk = new REGISTRYKEYTOMONITOR();
 							xtr.MoveToFirstAttribute();
 							rk.Hive = xtr.Value;
-							while(xtr.NodeType != XmlNodeType.Element)	
+							while(xtr.NodeType != XmlNodeType.Element && !xtr.EOF)	
 								xtr.Read(); 
 							rk.Path = xtr.ReadInnerXml();
-							while(xtr.NodeType != XmlNodeType.Element)	
+							while(xtr.NodeType != XmlNodeType.Element && !xtr.EOF)	
 								xtr.Read(); 
 							rk.MonAllKeys = Convert.ToBoolean(xtr.ReadInnerXml());
 							al = new ArrayList();
 							if (!rk.MonAllKeys)
 							{
-								while(!xtr.Name.Equals("KEY"))
+								while(!xtr.Name.Equals("KEY") && !xtr.EOF)
 									xtr.Read();
 								while(xtr.Name.Equals("KEY"))
 								{
@@ -431,19 +442,20 @@ namespace ReUsableCode.RegistryHelpers
 								}
 							}
 							rk.Keys = al;
-							while(!xtr.Name.Equals("NodeName"))
+							while(!xtr.Name.Equals("NodeName") && !xtr.EOF)
 								xtr.Read();
 							rk.Group = xtr.ReadInnerXml();
 							rkAl.Add(rk);
-							while(!xtr.Name.Equals("MONITORSUBKEYVALUES"))
+							while(!xtr.Name.Equals("MONITORSUBKEYVALUES") && !xtr.EOF)
 								xtr.Read();
 							rk.MonitorSubKeyValues = Convert.ToBoolean(xtr.ReadInnerXml());
-							while(!xtr.Name.Equals("MONITORFORNEWSUBKEYS"))
+							while(!xtr.Name.Equals("MONITORFORNEWSUBKEYS") && !xtr.EOF)
 								xtr.Read();
 							rk.MonitorForNewSubKeys = Convert.ToBoolean(xtr.ReadInnerXml());
 						}
 					}
 				}
+				xtr.Close();
 			}
 			return rkAl;
 			

@@ -148,8 +148,11 @@ namespace ReUsableCode.RegistryHelpers
             }
             else if (datatype == RegistryValueKind.Binary)
             {
-              string ret = System.Text.Encoding.ASCII.GetString((byte[])data);
-              return ret;
+              if (data != null)
+              {
+                string ret = System.Text.Encoding.ASCII.GetString((byte[])data);
+                return ret;
+              }
             }
             return string.Empty;
         }
