@@ -78,6 +78,8 @@ namespace RegistryEyeWitness
                 MonitorRegistry mr = (MonitorRegistry)registryMonitors[i];
                 mr.Stop();
             }
+            registryMonitors.Clear();
+            registrySnapShots.Clear();
 
             lblMonitorCount.Text = "0 points being monitored.";
         }
@@ -569,7 +571,7 @@ namespace RegistryEyeWitness
                         lvItem.SubItems.Add(subItem);
                         lvMain.Items.Add(lvItem);
                     }
-
+                    regKey.Close();
 
                 }
             }
@@ -609,7 +611,7 @@ namespace RegistryEyeWitness
             {
                 message.Append("The Start Up Keys have increased by: " + (curKeyCount - oldKeyCount).ToString());
             }
-            else
+            else if (curKeyCount < oldKeyCount)
             {
                 message.Append("The Start Up Keys have decreased by " + (oldKeyCount - curKeyCount).ToString());
             }
@@ -857,8 +859,8 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
 
                 if (DialogResult.OK == result)
                 {
-                    string _hive = lvMain.Items[0].Tag.ToString();
-                    string path = lvMain.Items[0].SubItems[2].Tag.ToString();
+                    string _hive = lvMain.Items[iRow].Tag.ToString();
+                    string path = lvMain.Items[iRow].SubItems[2].Tag.ToString();
 
                     string filePath = of.FileName;
 
@@ -1214,6 +1216,7 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
         {
             LogViewer lv = new LogViewer(Form1.ArchiveLog);
             lv.ShowDialog();
+            lv.Dispose();
         }
 
 

@@ -54,6 +54,7 @@ namespace RegistryEyeWitness
 
             Font origFontBold = new Font(rtxbLog.Font, FontStyle.Regular);
             Font boldFont = new Font(rtxbLog.SelectionFont, FontStyle.Bold);
+            this.Disposed += delegate { origFontBold.Dispose(); boldFont.Dispose(); };
 
             string line = "-------------------------------------------------------------------------------------";
 
@@ -135,6 +136,7 @@ namespace RegistryEyeWitness
                 rtxbLog.SelectionColor = System.Drawing.Color.Blue;
                 rtxbLog.AppendText(Environment.NewLine + line + Environment.NewLine);
                 rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionColor = rtxbLog.ForeColor;
             }
         }
 

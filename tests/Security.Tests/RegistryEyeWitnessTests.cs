@@ -255,6 +255,52 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void StartUpItems_AddGoesToTheKeyOfTheSelectedRow()
+        {
+            TrialWare.AddTrialWareKey(Products.CompanyProducts.RegistryBouncer);
+            TestRegistryValues runOnce = new TestRegistryValues(RegistryHelper.REGPATH_RUNONCE);
+            string program = Path.GetTempFileName();
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            try
+            {
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN, true);
+                key.SetValue("Updater", "upd.exe");
+                key.Close();
+                key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUNONCE, true);
+                key.SetValue("Cleanup", "clean.exe");
+                key.Close();
+                Form1 form = StartForm1();
+                ListView lvMain = FormTestHelpers.Field<ListView>(form, "lvMain");
+                Assert.NotEqual(IntPtr.Zero, lvMain.Handle);
+                Type operationType = typeof(Form1).GetNestedType("OperationType", System.Reflection.BindingFlags.NonPublic);
+                FormTestHelpers.Call(form, "PopulateLvWithKeys", "AllKeys", Enum.Parse(operationType, "PopulateLv"));
+                Assert.Equal(new[] { "Updater", "Cleanup" }, lvMain.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+
+                lvMain.Items[1].Selected = true;
+                FormTestHelpers.CloseWhenShown<Form>(dialog =>
+                {
+                    FileDialog of = FormTestHelpers.Field<FileDialog>(dialog, "owner");
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(of)).Text = program;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Private).Invoke(of, new object[] { null, EventArgs.Empty });
+                }, dialog => dialog.GetType().Name == "DialogForm");
+                FormTestHelpers.Call(form, "miLVMainAddStartUp_Click", null, EventArgs.Empty);
+                form.Close();
+
+                key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUNONCE);
+                Assert.Equal(program, key.GetValue(Path.GetFileName(program)));
+                key.Close();
+                key = Registry.CurrentUser.OpenSubKey(RegistryHelper.REGPATH_RUN);
+                Assert.Equal(new[] { "Updater" }, key.GetValueNames());
+                key.Close();
+            }
+            finally
+            {
+                runOnce.Restore();
+                File.Delete(program);
+            }
+        }
+
+        [Fact]
         public void ChangeDetails_Deny_PutsBackAddedChangedAndDeletedValues()
         {
             ArrayList altered = RegistryHelperTests.AlterTestKey(TestKey).FindAlteredKeys();
