@@ -1161,7 +1161,7 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
             }
         }
 
-        private void notifyIcon2_DoubleClick(object sender, EventArgs e)
+        private void niMain_DoubleClick(object sender, EventArgs e)
         {
             // Show the form when the user double clicks on the notify icon.
 
@@ -1852,7 +1852,7 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
             this.niMain.Icon = ((System.Drawing.Icon)(resources.GetObject("niMain.Icon")));
             this.niMain.Text = "StartUp Bouncer";
             this.niMain.Visible = true;
-            this.niMain.DoubleClick += new System.EventHandler(this.notifyIcon2_DoubleClick);
+            this.niMain.DoubleClick += new System.EventHandler(this.niMain_DoubleClick);
             // 
             // button17
             // 

@@ -28,7 +28,7 @@ namespace RegistryEyeWitness
             this.rtxbLog.Size = new System.Drawing.Size(621, 364);
             this.rtxbLog.TabIndex = 0;
             this.rtxbLog.Text = "";
-            this.rtxbLog.Click += new System.EventHandler(this.richTextBox1_Click);
+            this.rtxbLog.Click += new System.EventHandler(this.rtxbLog_Click);
             // 
             // LogViewer
             // 
@@ -38,7 +38,7 @@ namespace RegistryEyeWitness
             this.Controls.Add(this.rtxbLog);
             this.Name = "LogViewer";
             this.Text = "Log Viewer";
-            this.Load += new System.EventHandler(this.RegChangeLogViewer_Load);
+            this.Load += new System.EventHandler(this.LogViewer_Load);
             this.ResumeLayout(false);
         }
 

@@ -52,9 +52,9 @@ namespace RegistryEyeWitness
             string valueNameTag = "Value Name: ";
             string commandTag = "Command: ";
 
-            Font origFontBold = new Font(rtxbLog.Font, FontStyle.Regular);
+            Font origFont = new Font(rtxbLog.Font, FontStyle.Regular);
             Font boldFont = new Font(rtxbLog.SelectionFont, FontStyle.Bold);
-            this.Disposed += delegate { origFontBold.Dispose(); boldFont.Dispose(); };
+            this.Disposed += delegate { origFont.Dispose(); boldFont.Dispose(); };
 
             string line = "-------------------------------------------------------------------------------------";
 
@@ -62,54 +62,54 @@ namespace RegistryEyeWitness
             {
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(timeTag);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.AppendText(rcl.TimeStampDate);
                 rtxbLog.AppendText(" " + rcl.TimeStampTime + Environment.NewLine);
 
 
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(hiveTag);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.AppendText(rcl.RegValueNode.Hive + Environment.NewLine);
 
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(pathTag);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.AppendText(rcl.RegValueNode.SubPath + Environment.NewLine);
 
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(valueNameTag);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.AppendText(rcl.RegValueNode.ValueName + Environment.NewLine);
 
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(commandTag);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
 
 
                 switch(rcl.RegValueNode.RegChangeType)
                 {
                     case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.DeletedValueName:
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
-                        IntrusionMessage(origFontBold, boldFont);
+                        IntrusionMessage(origFont, boldFont);
                         rtxbLog.AppendText("This value along with its command was deleted" + Environment.NewLine);
-                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFontBold, boldFont));
+                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFont, boldFont));
                         break;
 
                     case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueData:
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
                         rtxbLog.SelectionFont = boldFont;
-                        IntrusionMessage(origFontBold, boldFont);
-                        rtxbLog.SelectionFont = origFontBold;
+                        IntrusionMessage(origFont, boldFont);
+                        rtxbLog.SelectionFont = origFont;
                         rtxbLog.AppendText("The command was changed from: ");
                         rtxbLog.SelectionFont = boldFont;
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData());
-                        rtxbLog.SelectionFont = origFontBold;
+                        rtxbLog.SelectionFont = origFont;
                         rtxbLog.AppendText(" To ");
                         rtxbLog.SelectionFont = boldFont;
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringNewData() + Environment.NewLine);
-                        rtxbLog.SelectionFont = origFontBold;
-                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFontBold, boldFont));
+                        rtxbLog.SelectionFont = origFont;
+                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFont, boldFont));
                         break;
 
                     case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueDataType:
@@ -119,33 +119,33 @@ namespace RegistryEyeWitness
                     case ReUsableCode.RegistryHelpers.RegistryValueNode.RegistryChangeType.NewValueName:
                         rtxbLog.AppendText(rcl.RegValueNode.ToStringData() + Environment.NewLine);
                         rtxbLog.SelectionFont = boldFont;
-                        IntrusionMessage(origFontBold, boldFont);
-                        rtxbLog.SelectionFont = origFontBold;
+                        IntrusionMessage(origFont, boldFont);
+                        rtxbLog.SelectionFont = origFont;
                         rtxbLog.AppendText("The Value Name " + rcl.RegValueNode.ValueName + " was newly added" + Environment.NewLine);
-                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFontBold, boldFont));
+                        rtxbLog.AppendText(ActionTakenMessage(rcl.RegValueNode.ActionTaken, origFont, boldFont));
                         break;
                 }
 
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.AppendText(Environment.NewLine + "Comments: ");
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.AppendText(rcl.Comments + Environment.NewLine);
                 rtxbLog.SelectionFont = boldFont;
                 rtxbLog.SelectionStart = rtxbLog.Text.Length;
                 rtxbLog.SelectionLength = line.Length;
                 rtxbLog.SelectionColor = System.Drawing.Color.Blue;
                 rtxbLog.AppendText(Environment.NewLine + line + Environment.NewLine);
-                rtxbLog.SelectionFont = origFontBold;
+                rtxbLog.SelectionFont = origFont;
                 rtxbLog.SelectionColor = rtxbLog.ForeColor;
             }
         }
 
-        private void RegChangeLogViewer_Load(object sender, EventArgs e)
+        private void LogViewer_Load(object sender, EventArgs e)
         {
 
         }
 
-        private void richTextBox1_Click(object sender, EventArgs e)
+        private void rtxbLog_Click(object sender, EventArgs e)
         {
 
         }
