@@ -62,22 +62,22 @@ namespace ReUsableCode.MyUsers32Helpers
      
         public static void OpenKey(string path, string value)
         {
-            int hwdnNotepad = FindWindow("RegEdit_RegEdit", null);
+            int hwndRegedit = FindWindow("RegEdit_RegEdit", null);
 
-            if (hwdnNotepad == 0)
+            if (hwndRegedit == 0)
             {
                 System.Diagnostics.Process.Start(ReUsableCode.RegistryHelpers.RegistryHelper.REGEDITNAME);
                 System.Threading.Thread.Sleep(1000);
-                hwdnNotepad = FindWindow("RegEdit_RegEdit", null);
+                hwndRegedit = FindWindow("RegEdit_RegEdit", null);
             }
 
-            if (hwdnNotepad > 0)
+            if (hwndRegedit > 0)
             {
-                ShowWindow(hwdnNotepad, SW_NORMAL);
-                SetForegroundWindow(hwdnNotepad);
-                SetFocus(hwdnNotepad);
+                ShowWindow(hwndRegedit, SW_NORMAL);
+                SetForegroundWindow(hwndRegedit);
+                SetFocus(hwndRegedit);
 
-                int hwndRegeditTree = FindWindowEx(hwdnNotepad, 0, "SysTreeView32", null);
+                int hwndRegeditTree = FindWindowEx(hwndRegedit, 0, "SysTreeView32", null);
 
                 SetForegroundWindow(hwndRegeditTree);
                 SetFocus(hwndRegeditTree);
@@ -98,16 +98,13 @@ namespace ReUsableCode.MyUsers32Helpers
                     }
                     else
                     {
-                       
-                        char[] chararr = c.ToString().ToUpper().ToCharArray();
-                        char ch = chararr[0];
-                        SendMessage(hwndRegeditTree, WM_CHAR, (int)ch, 0);
+                        SendMessage(hwndRegeditTree, WM_CHAR, c.ToString().ToUpper()[0], 0);
                     }
                 }
 
                 if (value.Length > 0) //select the value node
                 {
-                    int hwndList = FindWindowEx(hwdnNotepad, 0, "SysListView32", null);
+                    int hwndList = FindWindowEx(hwndRegedit, 0, "SysListView32", null);
 
                     System.Threading.Thread.Sleep(100);
                     SetForegroundWindow(hwndList);
