@@ -14,8 +14,7 @@ namespace ReUsableCode.RegistryHelpers
         IntPtr _openedKey;
         Thread _monitoringThread;
 
-        // STANDARD_RIGHTS_READ | KEY_QUERY_VALUE | KEY_NOTIFY
-        const int KeyQueryAndNotifyAccess = 0x20011;
+        const int KeyQueryAndNotifyAccess = RegistryHelper.STANDERS_RIGHTS_READ | RegistryHelper.KEY_QUERY_VALUE | RegistryHelper.KEY_NOTIFY;
 
         public MonitorRegistry(RegistryHive hive, string subtree)
         {
