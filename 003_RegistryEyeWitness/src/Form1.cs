@@ -877,7 +877,7 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
 
             if (iRow >= 0)
             {
-                string group = lvMain.Items[iRow].SubItems[3].Tag.ToString(); ;
+                string group = lvMain.Items[iRow].SubItems[3].Tag.ToString();
 
                 PopulateLvWithKeys(group, OperationType.PopulateLv);
             }
@@ -1041,7 +1041,6 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
 
             try
             {
-                output = null;
                 output = new System.IO.StreamWriter(new System.IO.FileStream(fileKeyCount, System.IO.FileMode.Create,
                                                   System.IO.FileAccess.Write, System.IO.FileShare.None));
 
@@ -1060,7 +1059,6 @@ PopulateLvWithKeysHelper(RegistryHelper.REGPATH_RUNONCE, RegistryHelper.RegHives
                     output.Close();
                 }
             }
-            output.Close();
             return true;
 
         }

@@ -45,9 +45,8 @@ namespace ReUsableCode.MyTreeViewHelper
             xDoc.Load(strXmlPath);
 
             // Build the temp XPath.
-            string xpTemp = string.Empty;
             bool isLeaf = false;
-            xpTemp = BuildXP(tvMain, ref isLeaf, xpSearch);
+            string xpTemp = BuildXP(tvMain, ref isLeaf, xpSearch);
 
             // Update the XML.
             XmlElement NodeSelected = (XmlElement)xDoc.SelectSingleNode(xpTemp);

@@ -65,7 +65,6 @@ namespace ReUsableCode.RegistryHelpers
             try
             {
                 IFormatter formatter = new BinaryFormatter();
-                strm = null;
                 strm = new FileStream(regChangeArchiveSavePath, FileMode.Create, FileAccess.Write, FileShare.None);
                 formatter.Serialize(strm, archiveLog);
             }
@@ -74,7 +73,6 @@ namespace ReUsableCode.RegistryHelpers
                 if (strm != null)
                     strm.Close();
             }
-            strm.Close();
             return true;
         }
 

@@ -62,8 +62,6 @@ namespace ReUsableCode.RegistryHelpers
 					if (!this.RegistryKeyToMonitor.MonitorForNewSubKeys)
 					{
 						string [] valueNames = RootKey.GetValueNames();
-						int valueNamesLength = valueNames.Length;
-						int j = valueNames.Length;
 						for (int i = 0; i < valueNames.Length; i++)
 						{
 							RegistryValueNode valueNode = new RegistryValueNode();
@@ -261,8 +259,7 @@ namespace ReUsableCode.RegistryHelpers
 					RegistryValueNode vn = (RegistryValueNode)snapShotNew[i];
                     if (!HasValueName(snapShot, vn))
                     {
-                        RegistryValueNode.RegistryChangeType ct = RegistryValueNode.RegistryChangeType.NewValueName;
-                        vn.RegChangeType = ct;
+                        vn.RegChangeType = RegistryValueNode.RegistryChangeType.NewValueName;
                         al.Add(vn);
                     }
 
@@ -328,7 +325,7 @@ namespace ReUsableCode.RegistryHelpers
 		public override bool Equals(object obj)
 		{
 			string hiveSubPath = obj.ToString().ToLower();
-			string hive = ((RegistryHive)this._hive).ToString() + ((this._subPath.Length > 0) ? @"\" + this._subPath : this._subPath);
+			string hive = this._hive.ToString() + ((this._subPath.Length > 0) ? @"\" + this._subPath : this._subPath);
 			
 			if (hive.ToLower().Equals(hiveSubPath))
 			{

@@ -150,8 +150,7 @@ namespace ReUsableCode.RegistryHelpers
             {
               if (data != null)
               {
-                string ret = System.Text.Encoding.ASCII.GetString((byte[])data);
-                return ret;
+                return System.Text.Encoding.ASCII.GetString((byte[])data);
               }
             }
             return string.Empty;
@@ -212,7 +211,7 @@ namespace ReUsableCode.RegistryHelpers
 
         public override bool Equals(object obj)
         {
-            RegistryValueNode rvn = ((RegistryValueNode)obj);
+            RegistryValueNode rvn = (RegistryValueNode)obj;
 
             if(this.Hive.ToLower().Equals(rvn.Hive.ToLower())
                 && ValueName.ToLower().Equals(rvn.ValueName.ToLower())
